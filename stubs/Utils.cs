@@ -50,7 +50,7 @@ namespace IPoint.Commons.Utils
     {
         public static decimal SumIfAny<T>(this IEnumerable<T> source, Func<T, decimal> selector)
         {
-            return source.Any() ? source.Sum(selector) : 0;
+            return source.Sum(selector);
         }
     }
 }
