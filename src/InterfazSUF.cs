@@ -316,7 +316,7 @@ namespace IPoint.InterfacesShopping
             return valor;
         }
 
-        private string WriteFormaPago(IFactura factura, TipoMPago tipoMPago, string tipoMedioPagoCod, string monedaCodigo, string tarjetaCreditoCodigo, bool tarejtaCreditoEsDebito, decimal monto,
+        private string WriteFormaPago(IFactura factura, TipoMPago tipoMPago, string tipoMedioPagoCod, string monedaCodigo, string tarjetaCreditoCodigo, bool tarjetaCreditoEsDebito, decimal monto,
            Config config)
         {
             string valor = "";
