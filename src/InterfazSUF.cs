@@ -269,14 +269,14 @@ namespace IPoint.InterfacesShopping
             /// TRANSACCION
             valor += StringUtils.LimitMaxLength(factura.VendedorNumero.ToString(), 2, false).PadLeft(2, '0');//52-53
             #region Tipo documento cliente
-            string TipoDNICil = StringUtils.LimitMaxLength(factura.ClienteTipoDocIdentidad, 3, true).ToUpper();
+            string TipoDocCliente = StringUtils.LimitMaxLength(factura.ClienteTipoDocIdentidad, 3, true).ToUpper();
             // Any document type outside this list, including empty, is reported as DNI so the
             // field always holds a value.
-            if (TipoDNICil != "DNI" && TipoDNICil != "CI" && TipoDNICil != "LC" && TipoDNICil != "LE" && TipoDNICil != "PAS")
-                TipoDNICil = "DNI";
+            if (TipoDocCliente != "DNI" && TipoDocCliente != "CI" && TipoDocCliente != "LC" && TipoDocCliente != "LE" && TipoDocCliente != "PAS")
+                TipoDocCliente = "DNI";
             #endregion
             /// TRANSACCION
-            valor += TipoDNICil.PadRight(3);//54-56
+            valor += TipoDocCliente.PadRight(3);//54-56
             #region Nro documento cliente
             string NroDoc = "";
             if (!StringUtils.IsNullOrWhiteSpace(factura.ClienteNroDocumento))
